@@ -56,7 +56,7 @@ public struct Vector3
     public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", x, y, z); }
 }
 
-public enum ForceMode2D { Force, Impulse }
+public enum ForceMode2D { Impulse }
 
 // A body of mass one: forces are taken as impulses and added to velocity; nothing moves it.
 public class Rigidbody2D : Component
