@@ -48,7 +48,7 @@ public class Equilbrium : MonoBehaviour
         proportional = presentCoefficient * error;
 
         //Differential
-        Derivative = pastCoefficient * (perviousError - error);
+        Derivative = pastCoefficient * (error - perviousError);
         perviousError = error;
 
         //integral

@@ -243,8 +243,13 @@ public class JobTests : IDisposable
     {
         Do("click Home on2P", "turn LL Player 350");
         Equilbrium balance = Get<Equilbrium>("LL Player");
-        float expected = 10 * (balance.presentCoefficient - balance.pastCoefficient + balance.futureCoefficient);
-        Assert.Equal(expected, Get<Rigidbody2D>("LL Player").angularVelocity, 4);
+        Rigidbody2D body = Get<Rigidbody2D>("LL Player");
+        float expected = 10 * (balance.presentCoefficient + balance.pastCoefficient + balance.futureCoefficient);
+        Assert.Equal(expected, body.angularVelocity, 4);
+        // Turning on toward the target, the derivative brakes the turn.
+        Do("turn LL Player 355");
+        expected += 5 * (balance.presentCoefficient - balance.pastCoefficient) + 15 * balance.futureCoefficient;
+        Assert.Equal(expected, body.angularVelocity, 4);
     }
 
     [Fact]
