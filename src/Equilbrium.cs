@@ -7,10 +7,10 @@ using UnityEngine;
 public class Equilbrium : MonoBehaviour 
 {
     float error;
-    float perviousError;
+    float previousError;
     public float target;
     float proportional;
-    float Derivative;
+    float derivative;
     float integral;
 
     public float presentCoefficient;
@@ -24,13 +24,13 @@ public class Equilbrium : MonoBehaviour
 	// Use this for initialization
 	void Start () 
     {
-        Initilization();
+        Initialization();
 	}
  
-    void Initilization()
+    void Initialization()
     {       
         integral = 0;
-        perviousError = 0;
+        previousError = 0;
         rigidBody = transform.GetComponent<Rigidbody2D>();      
     }
 
@@ -48,15 +48,15 @@ public class Equilbrium : MonoBehaviour
         proportional = presentCoefficient * error;
 
         //Differential
-        Derivative = pastCoefficient * (error - perviousError);
-        perviousError = error;
+        derivative = pastCoefficient * (error - previousError);
+        previousError = error;
 
         //integral
         sum += error;
         integral = futureCoefficient * sum;
 
         //Sum of all 3
-        force = proportional + Derivative + integral;
+        force = proportional + derivative + integral;
         rigidBody.AddTorque(force);
     }
 }
