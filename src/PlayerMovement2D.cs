@@ -18,10 +18,10 @@ public class PlayerMovement2D : MonoBehaviour
 
     void Start()
     {
-        initilization();
+        initialization();
     }
 
-    void initilization()
+    void initialization()
     {
         handsRigidBody = new Rigidbody2D[2]; 
         handsHingeJoint = new HingeJoint2D[2];
