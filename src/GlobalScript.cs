@@ -15,14 +15,14 @@ public class GlobalScript : MonoBehaviour {
     public static bool lockPoint;
     public static string shareLink, likeLink;
     public static bool soundsActive;
-    public static bool isballonLeftSide;
+    public static bool isBallOnLeftSide;
 
     // Use this for initialization
     void Start ()
     {
         // These static fields outlive scene loads; Start resets scores and flags whenever a
         // GlobalScript is created.
-        isballonLeftSide = true;
+        isBallOnLeftSide = true;
         // The rate link points at the store page for this app's own bundle identifier.
         shareLink = "https://play.google.com/store/apps/details?id=" + Application.bundleIdentifier;
         likeLink = "https://www.facebook.com/example-studio/";

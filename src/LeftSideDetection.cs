@@ -12,7 +12,7 @@ public class LeftSideDetection : MonoBehaviour
     {
         if (other.gameObject.name == "Ball")
         {
-            GlobalScript.isballonLeftSide = true;
+            GlobalScript.isBallOnLeftSide = true;
             Listener.SendMessage("leftPlayersMovementAI");
         }
     }
@@ -20,6 +20,6 @@ public class LeftSideDetection : MonoBehaviour
     void OnTriggerExit2D(Collider2D other)
     {
         if (other.gameObject.name == "Ball")
-            GlobalScript.isballonLeftSide = false;
+            GlobalScript.isBallOnLeftSide = false;
     }
 }

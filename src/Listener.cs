@@ -69,7 +69,7 @@ public class Listener : MonoBehaviour {
     }
     public void leftPlayersMovementAI()
     {
-        if (GlobalScript.isballonLeftSide)
+        if (GlobalScript.isBallOnLeftSide)
         {
             players[0].SendMessage("moveHands");
             players[1].SendMessage("moveHands");
@@ -145,7 +145,7 @@ public class Listener : MonoBehaviour {
         GlobalScript.initlization();
         GlobalScript.rScore =0;
         GlobalScript.bScore =0;
-        GlobalScript.isballonLeftSide = true;
+        GlobalScript.isBallOnLeftSide = true;
 
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }

@@ -141,7 +141,7 @@ public class PointDetection : MonoBehaviour
         }
         else
         {
-            GlobalScript.isballonLeftSide = true;
+            GlobalScript.isBallOnLeftSide = true;
         }
     }
 

@@ -56,7 +56,7 @@ public class JobTests : IDisposable
         Do("click Home on1P", "exit LeftSide Ball");
         Score("Right", 1);
         Do("enter Right Ball", "enter Right Ball", "click Listener Home", "wait 0.24");
-        Assert.Equal((1f, 0, 0, true, false, false), (Time.timeScale, GlobalScript.rScore, GlobalScript.bScore, GlobalScript.isballonLeftSide, GlobalScript.lockPoint, GlobalScript.isFirstTime));
+        Assert.Equal((1f, 0, 0, true, false, false), (Time.timeScale, GlobalScript.rScore, GlobalScript.bScore, GlobalScript.isBallOnLeftSide, GlobalScript.lockPoint, GlobalScript.isFirstTime));
         Assert.Equal("https://play.google.com/store/apps/details?id=" + Application.bundleIdentifier, GlobalScript.shareLink);
         Assert.NotEmpty(GlobalScript.likeLink);
         GameObject sound = GameObject.Find("UISound");
