@@ -17,7 +17,7 @@ public class PixelPerfectCamera : MonoBehaviour
     void Start()
     {
         refRatio = refWidth / refHieght;
-        currRatio = (Screen.width * 1.0f) / (Screen.height * 1.0f);
+        currRatio = (float)Screen.width / Screen.height;
         ratio =refRatio / currRatio;
 
         if (Camera.main.orthographic)
